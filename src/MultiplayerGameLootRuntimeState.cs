@@ -134,7 +134,7 @@ public class MultiplayerGameLootRuntimeState : MultiplayerGameRuntimeState {
             MultiplayerGameLootNexusInfo info = new MultiplayerGameLootNexusInfo(
                 nexusInstance.InstanceId,
                 playerID,
-                nexusInstance.LootRespawnCooldownTimer);
+                nexusInstance.LootRespawnCooldownTimer) { DepositedPoints = lootValue };
 
             PlayerLootNexus (info);
         }

@@ -1,0 +1,8 @@
+public static class BuilderInfo
+{
+    public enum BuilderType
+    {
+        None,
+        Recipes,
+    }
+}

@@ -1,0 +1,4 @@
+public static class ClientDataManager
+{
+    public static string ReconnectionCode;
+}

@@ -1,0 +1,8 @@
+public enum EMultiplayerTeam
+{
+    None,
+    Neutral,
+    Spectator,
+    Red,
+    Blue,
+}

@@ -1,0 +1,9 @@
+using Mirror;
+
+public partial class FakeNetworkAuthenticator
+{
+    public struct AuthResponseMessage : NetworkMessage
+    {
+        public string uid;
+    }
+}

@@ -1,0 +1,4 @@
+public static class GameInitializer
+{
+    public static bool ReturningToMainMenuFromRunningGame;
+}

@@ -1,0 +1,4 @@
+public interface IItemContainer
+{
+    Inventory Inventory { get; }
+}

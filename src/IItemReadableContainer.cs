@@ -1,0 +1,4 @@
+public interface IItemReadableContainer
+{
+    Inventory InventoryReadable { get; }
+}

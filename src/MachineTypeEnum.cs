@@ -1,0 +1,9 @@
+public enum MachineTypeEnum
+{
+    Conveyor,
+    Assembler,
+    RepairableElevator,
+    ProductionTerminal,
+    ResourceGate,
+    MultiplayerDropOff,
+}

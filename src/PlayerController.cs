@@ -1,0 +1,8 @@
+using Mirror;
+
+public class PlayerController : NetworkBehaviour
+{
+    public static PlayerController LocalInstance;
+
+    public PlayerID playerID;
+}

@@ -1,0 +1,8 @@
+public class QueuedCraftable
+{
+    public struct ResCount
+    {
+        public int resID;
+        public int count;
+    }
+}

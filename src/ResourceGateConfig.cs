@@ -1,0 +1,10 @@
+public class ResourceGateConfig
+{
+    public enum EState
+    {
+        Locked,
+        Unlocked,
+    }
+
+    public EState CurrentState;
+}

@@ -1,0 +1,4 @@
+public class ResourceInfo : UniqueIdScriptableObject
+{
+    public string resourceName;
+}

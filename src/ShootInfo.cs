@@ -1,0 +1,6 @@
+/// <summary>A laser shot that hit: who shot, and which player it hit.</summary>
+public struct ShootInfo
+{
+    public int shooterIndex;
+    public int targetIndex;
+}
