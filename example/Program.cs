@@ -1,9 +1,43 @@
 // Plays the engine's part: loads the game's world, starts a host whose local client connects, then acts as a player would.
 using System;
+using FMODUnity;
 using Mirror;
+using UnityEngine;
 
 var world = World.Start();
 Console.WriteLine($"Host started; client authenticated on the host: {NetworkServer.connections[0].isAuthenticated}, on the client: {NetworkClient.connection.isAuthenticated}");
 
 ClientActionManager.current.SendNetworkAction(new ActivateMachineAction { info = new ActivateMachineInfo { machineId = world.terminal.machineId } });
 Console.WriteLine($"ActivateMachineAction: production terminal activated: {world.terminal.activated}");
+
+void Send(NetworkAction action) => ClientActionManager.current.SendNetworkAction(action);
+
+Send(new ActivatePowerAction { info = new ActivatePowerInfo { machineIDs = new[] { world.elevator.machineId, world.gate.machineId } } });
+Console.WriteLine($"ActivatePowerAction: power on: {world.power.powerOn}");
+
+var build = new BuildWithRecipeInfo { recipe = world.recipe.uniqueId, BuildLocations = new[] { new Vector3(1, 0, 0), new Vector3(2, 0, 0) } };
+Send(new BuildWithRecipeAction { info = build });
+Console.WriteLine($"BuildWithRecipeAction: assemblers {string.Join(", ", build.machineIDs)} built, set to recipe {((AssemblerInstance)world.machines.GetMachine(build.machineIDs[0])).recipe.uniqueId}");
+
+var slots = world.players[0].GetComponent<NetworkedPlayer>().networkInventory.mainSlots;
+var conveyors = new ConveyorBuildInfo { networkedPlayer = world.players[0].GetComponent<NetworkedPlayer>(), BuildLocations = new[] { new Vector3(3, 0, 0) } };
+Send(new ConveyorBuildAction { resourceCostID = world.iron.uniqueId, resourceCostAmount = 4, info = conveyors });
+Console.WriteLine($"ConveyorBuildAction: conveyor {conveyors.machineIDs[0]} built for 4 iron; iron left in slot 0: {slots.GetSlot(0).Quantity}, in slot 7: {slots.GetSlot(7).Quantity}");
+
+ChangeFilterAction.SendSetFilterNetworkAction(new GenericMachineInstanceRef(world.conveyor.machineId, MachineTypeEnum.Conveyor), world.iron.uniqueId);
+Console.WriteLine($"ChangeFilterAction: conveyor {world.conveyor.machineId} filters {world.conveyor.GetComponent<ConveyorConfigurable>().filterResource.resourceName}");
+
+Send(new CheatAction { info = new CheatInfo { cheatCode = CheatInfo.ECheatCode.GiveAllScans } });
+Console.WriteLine($"CheatAction: sound asked for {RuntimeManager.PlayedOneShots.Count} time(s); resources scanned: {GameManager.Instance.playerCrafting.scannedResources.Count}");
+
+Send(new CheatUpgradeAction { info = new CheatUpgradeInfo { machineId = world.terminal.machineId } });
+Console.WriteLine($"CheatUpgradeAction: production terminal state {world.terminal.Config.CurrentState}");
+
+Send(new CompleteRepairElevatorAction { info = new CompleteRepairElevatorInfo { machineId = world.elevator.machineId } });
+Console.WriteLine($"CompleteRepairElevatorAction: elevator {world.elevator.Config.CurrentState}, active: {world.elevator.Config.ElevatorActive}");
+
+Send(new CompleteResourceGateAction { info = new CompleteResourceGateInfo { machineId = world.gate.machineId } });
+Console.WriteLine($"CompleteResourceGateAction: gate {world.gate.Config.CurrentState}");
+
+Send(new CraftAction { info = new CraftInfo { newCraftingQueue = new[] { new QueuedCraftable.ResCount { resID = world.iron.uniqueId, count = 2 } }, _curTimer = 1.5f } });
+Console.WriteLine($"CraftAction: local crafting queue holds {GameManager.Instance.playerCrafting.craftingQueue[0].count} x resource {GameManager.Instance.playerCrafting.craftingQueue[0].resID}, timer {GameManager.Instance.playerCrafting._curTimer}");

@@ -15,7 +15,6 @@ public class CheatAction : NetworkAction
     [MethodImpl (MethodImplOptions.NoInlining)]
     public override bool ProcessOnHost(NetworkConnectionToClient sender)
     {
-        info.ProcessOnClient();
         return true;
     }
 }

@@ -14,7 +14,6 @@ public class CheatUpgradeAction : NetworkAction
     [MethodImpl (MethodImplOptions.NoInlining)]
     public override bool ProcessOnHost(NetworkConnectionToClient sender)
     {
-        info.ProcessOnClient();
         return true;
     }
 }

@@ -63,7 +63,7 @@ namespace Mirror
     {
         internal static readonly MessageHandlers handlers = new MessageHandlers();
         public static readonly List<NetworkConnectionToClient> connections = new List<NetworkConnectionToClient>();
-        public static bool active { get; internal set; }
+        public static bool active { get; set; }
 
         public static void RegisterHandler<T>(Action<NetworkConnection, T> handler, bool requireAuthentication = true) where T : NetworkMessage =>
             handlers.Register<T>((conn, message) => handler(conn, (T)message), requireAuthentication);
