@@ -41,3 +41,18 @@ Console.WriteLine($"CompleteResourceGateAction: gate {world.gate.Config.CurrentS
 
 Send(new CraftAction { info = new CraftInfo { newCraftingQueue = new[] { new QueuedCraftable.ResCount { resID = world.iron.uniqueId, count = 2 } }, _curTimer = 1.5f } });
 Console.WriteLine($"CraftAction: local crafting queue holds {GameManager.Instance.playerCrafting.craftingQueue[0].count} x resource {GameManager.Instance.playerCrafting.craftingQueue[0].resID}, timer {GameManager.Instance.playerCrafting._curTimer}");
+
+var screen = world.disconnectScreen;
+HostClientTransition.Instance.ReconnectionCode = "RECONNECT-7F3A";
+NetworkClient.Disconnect();
+Console.WriteLine($"Connection lost: disconnect screen open: {world.ui.openMenus.Contains(screen)}, retry shown: {screen.retryButton.gameObject.activeSelf}");
+screen.retryButton.onClick.Invoke();
+Console.WriteLine($"Retry: client reconnected and authenticated: {NetworkClient.connection.isAuthenticated}; host got code {HostClientTransition.Instance.ReconnectionCode}; reconnecting shown: {screen.showWhenReconnecting.activeSelf}");
+while (NetworkClient.connection != null)
+{
+    EngineLoop.Frame(0.25f);
+    Console.WriteLine($"Countdown: {screen.reconnectCountdown.text}");
+}
+Console.WriteLine($"Countdown over: reconnecting shown: {screen.showWhenReconnecting.activeSelf}, code: {ClientDataManager.ReconnectionCode ?? "cleared"}, client connected: {NetworkClient.connection != null}");
+screen.mainMenuButton.onClick.Invoke();
+Console.WriteLine($"Main menu: open menus: {world.ui.openMenus.Count}, returning to main menu: {GameInitializer.ReturningToMainMenuFromRunningGame}");

@@ -18,10 +18,11 @@ public class UIManager : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OpenMenu(UIMenu menu)
     {
-        if (!openMenus.Contains(menu))
+        if (openMenus.Contains(menu))
         {
-            openMenus.Add(menu);
+            return;
         }
+        openMenus.Add(menu);
         menu.gameObject.SetActive(true);
         menu.OnOpen();
     }
