@@ -56,3 +56,21 @@ while (NetworkClient.connection != null)
 Console.WriteLine($"Countdown over: reconnecting shown: {screen.showWhenReconnecting.activeSelf}, code: {ClientDataManager.ReconnectionCode ?? "cleared"}, client connected: {NetworkClient.connection != null}");
 screen.mainMenuButton.onClick.Invoke();
 Console.WriteLine($"Main menu: open menus: {world.ui.openMenus.Count}, returning to main menu: {GameInitializer.ReturningToMainMenuFromRunningGame}");
+
+var loot = new MultiplayerGameLoot { DisplayName = "Loot Nexus", ReadyStateDuration = 5f, StartGameCountdown = 0.5f, PointsToWin = 15, PointsGainedFromNexus = 10, TimeToLootNexus = 1f, TimeToRespawnNexusLoot = 2f, PointsStolenShooting = 3 };
+var game = world.multiplayer;
+var players = GameManager.Instance.GameState.Players;
+Console.WriteLine($"Loot Nexus game created: {game.CreateGame(loot, out _)}");
+game.SetPlayerReady(0);
+game.SetPlayerReady(1);
+players[0].bounds.center = world.gameplay.allNexuses[0].instance.WorldPosition;
+for (var frame = 0; frame < 100 && game.State != MultiplayerGameManager.EState.Ended; frame++)
+{
+    EngineLoop.Frame(0.25f);
+    if (frame == 10)
+    {
+        game.OnShotHitPlayer(new ShootInfo { shooterIndex = 1, targetIndex = 0 });
+        Console.WriteLine($"Blue shoots Red: Red has {players[0].teamData.PointsLootNexus} points, Blue {players[1].teamData.PointsLootNexus}");
+    }
+}
+Console.WriteLine($"Loot Nexus over: {game.Result}, winning team {game.WinningTeam}; Red {players[0].teamData.PointsLootNexus} points, Blue {players[1].teamData.PointsLootNexus}");
