@@ -103,6 +103,9 @@ public class ActionTests
         Send(cheat);
         Assert.Single(cheat.info.machineIDs);
         Assert.Equal(4, slots.GetSlot(0).Quantity);
+
+        Assert.True(Conveyor(3).CheckForResources(player, isHost: false, cheating: false, actuallyTake: true));
+        Assert.Equal(1, slots.GetSlot(0).Quantity);
     }
 
     [Fact]
