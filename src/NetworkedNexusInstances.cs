@@ -8,7 +8,7 @@ public class NetworkedNexusInstances
     [MethodImpl(MethodImplOptions.NoInlining)]
     public ref NexusInstance GetForId(uint instanceId)
     {
-        var index = GameplayData.Instance.allNexuses.FindIndex(nexus => nexus.instance.InstanceId == instanceId);
+        var index = new GenericMachineInstanceRef(instanceId, MachineTypeEnum.MultiplayerDropOff).index;
         none = default;
         return ref index >= 0 ? ref GetForIndex(index) : ref none;
     }
