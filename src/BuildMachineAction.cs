@@ -124,7 +124,7 @@ public abstract class BuildMachineAction : NetworkAction
     public virtual int GetResourceUsageForValidatedMachines(NetworkBuildInfo info)
     {
         // Returns the amount of resources for client prediction.
-        return info.machineIDs.Length * resourceCostAmount;
+        return GetNumValidMachineIDs(info) * resourceCostAmount;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -33,6 +33,7 @@ public class DisconnectScreen : UIMenu
                 ClientDataManager.ReconnectionCode = HostClientTransition.Instance.ReconnectionCode;
                 FizzyFacepunch.NetworkClient_Override.Instance.StartClient();
                 showWhenReconnecting.SetActive(true);
+                StopAllCoroutines();
                 StartCoroutine(ReconnectTimeout());
                 if (HostClientTransition.Instance.ReconnectionStateData != null)
                 {

@@ -24,7 +24,9 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public void StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(routine);
+        public void StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
+
+        public void StopAllCoroutines() => EngineLoop.coroutines.RemoveAll(coroutine => coroutine.owner == this);
     }
 
     public class ScriptableObject : Object { }
@@ -61,7 +63,7 @@ namespace UnityEngine
     public static class EngineLoop
     {
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
+        internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
 
         public static void NewScene()
         {
@@ -83,8 +85,8 @@ namespace UnityEngine
                 }
                 Call(behaviour, "Update");
             }
-            foreach (var routine in coroutines.ToArray())
-                if (!routine.MoveNext()) coroutines.Remove(routine);
+            foreach (var coroutine in coroutines.ToArray())
+                if (!coroutine.routine.MoveNext()) coroutines.Remove(coroutine);
         }
 
         internal static void Added(Component component)
@@ -96,9 +98,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void StartCoroutine(IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine.MoveNext()) coroutines.Add(routine);
+            if (routine.MoveNext()) coroutines.Add((owner, routine));
         }
 
         static void Call(MonoBehaviour behaviour, string message) =>
