@@ -40,6 +40,8 @@ public class BuildWithRecipeInfo : SimpleBuildInfo
     public override NetworkBuildInfo Clone()
     {
         return new BuildWithRecipeInfo() {
+            prefabId = prefabId,
+            rotation = rotation,
             BuildLocations = BuildLocations,
             networkedPlayer = networkedPlayer,
             destroyPropsOnBuild = destroyPropsOnBuild,

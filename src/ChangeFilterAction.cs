@@ -21,21 +21,22 @@ public class ChangeFilterAction : NetworkAction
         var machineInst = MachineManager.instance.GetMachine(info.machineID);
 
         if (info.machineType == MachineTypeEnum.Conveyor) {
-            GetAssemblerChanges (machineInst);
+            GetAssemblerChanges (machineInst, machinesInventoryChanges);
         }
 
         return machinesInventoryChanges;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void GetAssemblerChanges (IMachineInstanceRef machine)
+    public void GetAssemblerChanges (IMachineInstanceRef machine, Dictionary<uint, MachineInventoryChange> machinesInventoryChanges)
     {
-        var assembler = machine.GetMachineInstanceRef().machine.GetComponent<AssemblerInstance>();
+        var assembler = machine?.GetMachineInstanceRef().machine.GetComponent<AssemblerInstance>();
+        if (!assembler) return;
         var inventory = ((IItemContainer)assembler).Inventory;
         if (inventory.mainSlots.HasAnyItems())
         {
             // Something is changed in the conveyor inventory.
-            info.ClearInvalidAssemblerInventoryForReassignment(ref assembler, -1, false);
+            machinesInventoryChanges[info.machineID] = info.ClearInvalidAssemblerInventoryForReassignment(ref assembler, -1, false).Item2;
         }
     }
 

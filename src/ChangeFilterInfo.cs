@@ -125,17 +125,17 @@ public class ChangeFilterInfo : NetworkActionInfo
             if (index == inventory.mainSlots.SlotCount - 1)
             {
                 // Checking fuel
-                RemoveResourcesFromInventory(validFuelResourceTypes, ref inventory, itemsRemoved, peekOnly, deltas);
+                RemoveResourcesFromInventory(validFuelResourceTypes, ref inventory, itemsRemoved, peekOnly, deltas, index);
             }
             else
             {
-                RemoveResourcesFromInventory(validFilledResourceTypes, ref inventory, itemsRemoved, peekOnly, deltas);
+                RemoveResourcesFromInventory(validFilledResourceTypes, ref inventory, itemsRemoved, peekOnly, deltas, index);
             }
         }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void RemoveResourcesFromInventory(List<int> typesToRemove, ref Inventory inventory, List<ResourceStackSaveInfo> itemsRemoved, bool peekOnly, List<NetworkInventorySlot> deltas)
+    public void RemoveResourcesFromInventory(List<int> typesToRemove, ref Inventory inventory, List<ResourceStackSaveInfo> itemsRemoved, bool peekOnly, List<NetworkInventorySlot> deltas, int slotIndex)
     {
         var itemSlots = inventory.mainSlots.GetAllItemSlots();
 
@@ -143,7 +143,7 @@ public class ChangeFilterInfo : NetworkActionInfo
         {
             var curItemResource = itemSlots[index];
 
-            if (curItemResource.ResourceId == 0 || typesToRemove.Contains(curItemResource.ResourceId))
+            if (index != slotIndex || curItemResource.ResourceId == 0 || typesToRemove.Contains(curItemResource.ResourceId))
             {
                 continue;
             }

@@ -21,7 +21,6 @@ public class CraftAction : NetworkAction
     {
         if (this.Process(sender.identity.gameObject.GetComponent<PlayerCrafting>()))
         {
-            info.ProcessOnClient();
             return true;
         }
         return false;

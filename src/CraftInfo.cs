@@ -11,7 +11,8 @@ public class CraftInfo : NetworkActionInfo
     public override void ProcessOnClient()
     {
         var crafting = GameManager.Instance.playerCrafting;
-        if (crafting == null)
+        // on the host, CraftAction.Process has set the sender's own crafting
+        if (crafting == null || isServer)
         {
             return;
         }

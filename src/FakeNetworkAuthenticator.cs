@@ -18,13 +18,7 @@ public partial class FakeNetworkAuthenticator : NetworkAuthenticator
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void OnServerAuthenticate(NetworkConnection conn)
     {
-        var authResponseMessage = new AuthResponseMessage
-        {
-            uid = "b4393e3fc90a468fa74696eae8controller2f"
-        };
-
-        conn.Send(authResponseMessage);
-        OnServerAuthenticated.Invoke(conn);
+        // wait for the client's AuthRequestMessage: OnAuthRequestMessage authenticates it
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -44,7 +44,7 @@ public class MultiplayerGameLootRuntimeState : MultiplayerGameRuntimeState {
                     if (isInNexus) {
                         // are we in the same Nexus as the one we stored
                         ref var nexusInst = ref nexusInstances.GetForId (playerData.NexusInstanceId);
-                        if (nexusInst.InstanceRef.Equals(nexusInstanceRef)) {
+                        if (playerData.IsInNexus && nexusInst.InstanceRef.Equals(nexusInstanceRef)) {
 
                             // we are! continue increasing our time in this Nexus and
                             // check if we have enough time to trigger a loot
@@ -61,7 +61,8 @@ public class MultiplayerGameLootRuntimeState : MultiplayerGameRuntimeState {
                             _playerData [playerID] = playerData;
                             
                         } else {
-                            // we are NOT in the same Nexus anymore, reset timer
+                            // we are NOT in the same Nexus anymore (or we had left it), reset timer
+                            var wasInNexus = playerData.IsInNexus;
                             playerData.Timer = 0.0f;
                             _playerData [playerID] = playerData;
 
@@ -76,7 +77,8 @@ public class MultiplayerGameLootRuntimeState : MultiplayerGameRuntimeState {
                                 playerData.IsInNexus = true;
                                 _playerData [playerID] = playerData;
 
-                                OnPlayerLeftNexus (i, ref nexusInst);
+                                if (wasInNexus)
+                                    OnPlayerLeftNexus (i, ref nexusInst);
                                 OnPlayerEnterNexus (i, ref newInst);
                             }
                         }

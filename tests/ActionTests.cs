@@ -26,6 +26,11 @@ public class ActionTests
         Assert.True(NetworkServer.connections[0].isAuthenticated);
         Assert.True(NetworkClient.connection.isAuthenticated);
 
+        var serverAuthentications = 0;
+        world.network.authenticator.OnServerAuthenticated = conn => serverAuthentications++;
+        world.network.StartClient();
+        Assert.Equal(1, serverAuthentications);
+
         NetworkServer.connections[0].isAuthenticated = false;
         Send(new ActivateMachineAction { info = new ActivateMachineInfo { machineId = world.terminal.machineId } });
         Assert.False(world.terminal.activated);
@@ -58,13 +63,15 @@ public class ActionTests
     [Fact]
     public void BuildWithRecipeActionBuildsOneAssemblerPerLocation()
     {
-        var info = new BuildWithRecipeInfo { recipe = world.recipe.uniqueId, BuildLocations = new[] { Vector3.zero, Vector3.one } };
+        var info = new BuildWithRecipeInfo { recipe = world.recipe.uniqueId, prefabId = 3, rotation = 90f, BuildLocations = new[] { Vector3.zero, Vector3.one } };
         var action = new BuildWithRecipeAction { resourceCostAmount = 3, info = info };
         Send(action);
         Assert.Equal(2, info.machineIDs.Length);
         Assert.All(info.machineIDs, id => Assert.Same(world.recipe, ((AssemblerInstance)world.machines.GetMachine(id)).recipe));
         Assert.Equal(6, action.GetResourceUsageForValidatedMachines(info));
         Assert.Equal(2, action.GetNumValidMachineIDs(info));
+        var clone = (BuildWithRecipeInfo)info.Clone();
+        Assert.Equal((3, 90f, info.recipe), (clone.prefabId, clone.rotation, clone.recipe));
 
         var machineCount = world.machines.machines.Count;
         Send(new BuildWithRecipeAction { info = new BuildWithRecipeInfo { recipe = 999, BuildLocations = new[] { Vector3.zero } } });
@@ -124,11 +131,35 @@ public class ActionTests
     [Fact]
     public void ChangeFilterMachineInventoryChangesClearTheConveyorsAssembler()
     {
-        var slots = ((IItemContainer)world.conveyor.GetComponent<AssemblerInstance>()).Inventory.mainSlots;
+        var assembler = world.conveyor.GetComponent<AssemblerInstance>();
+        var slots = ((IItemContainer)assembler).Inventory.mainSlots;
         slots.SetSlot(2, world.iron.uniqueId, 6);
         var action = new ChangeFilterAction { info = new ChangeFilterInfo { machineID = world.conveyor.machineId, machineType = MachineTypeEnum.Conveyor } };
-        action.GetMachineInventoryChanges();
+        var change = action.GetMachineInventoryChanges()[world.conveyor.machineId];
         Assert.False(slots.HasAnyItems());
+        Assert.Equal(new[] { new NetworkInventorySlot(-6, 2) }, change.changes);
+
+        var noAssembler = world.machines.Place<ConveyorInstance>(Vector3.zero);
+        Assert.Empty(new ChangeFilterAction { info = new ChangeFilterInfo { machineID = noAssembler.machineId, machineType = MachineTypeEnum.Conveyor } }.GetMachineInventoryChanges());
+        Assert.Empty(new ChangeFilterAction { info = new ChangeFilterInfo { machineID = 999, machineType = MachineTypeEnum.Conveyor } }.GetMachineInventoryChanges());
+    }
+
+    [Fact]
+    public void ReassigningAnAssemblerRemovesOnlyWhatTheNewSchematicCannotUse()
+    {
+        var assembler = world.conveyor.GetComponent<AssemblerInstance>();
+        var slots = ((IItemContainer)assembler).Inventory.mainSlots;
+        slots.SetSlot(0, world.copper.uniqueId, 4);
+        slots.SetSlot(2, world.iron.uniqueId, 6);
+        slots.SetSlot(3, world.iron.uniqueId, 1);
+        var info = new ChangeFilterInfo();
+
+        var (peeked, _) = info.ClearInvalidAssemblerInventoryForReassignment(ref assembler, world.iron.uniqueId, peekOnly: true);
+        Assert.Equal((world.iron.uniqueId, 1), (Assert.Single(peeked).resId, peeked[0].quantity));
+        Assert.Equal(1, slots.GetSlot(3).Quantity);
+
+        info.ClearInvalidAssemblerInventoryForReassignment(ref assembler, world.iron.uniqueId);
+        Assert.Equal((4, 6, 0), (slots.GetSlot(0).Quantity, slots.GetSlot(2).Quantity, slots.GetSlot(3).Quantity));
     }
 
     [Fact]
@@ -172,5 +203,14 @@ public class ActionTests
         Send(new CraftAction { info = new CraftInfo { newCraftingQueue = queue, _curTimer = 1.5f } });
         Assert.Same(queue, GameManager.Instance.playerCrafting.craftingQueue);
         Assert.Equal(1.5f, GameManager.Instance.playerCrafting._curTimer);
+
+        var remote = new NetworkConnectionToClient { identity = world.players[1].gameObject.AddComponent<NetworkIdentity>() };
+        var remoteQueue = new[] { new QueuedCraftable.ResCount { resID = 2, count = 5 } };
+        ClientActionManager.current.OnHostReceiveAction(remote, new CraftAction { info = new CraftInfo { newCraftingQueue = remoteQueue, _curTimer = 4f } });
+        Assert.Same(remoteQueue, world.players[1].GetComponent<PlayerCrafting>().craftingQueue);
+        Assert.Same(queue, GameManager.Instance.playerCrafting.craftingQueue);
+        Assert.Equal(1.5f, GameManager.Instance.playerCrafting._curTimer);
+        AsRemoteClient(new CraftInfo { newCraftingQueue = remoteQueue }.ProcessOnClient);
+        Assert.Same(remoteQueue, GameManager.Instance.playerCrafting.craftingQueue);
     }
 }

@@ -80,6 +80,8 @@ public class MultiplayerGameTests
         Assert.Empty(listeners);
         Frames(3);
         Assert.Equal(10, nexus.instance.CurrentLootAmount);
+        Frames(1);
+        Assert.Single(listeners);
     }
 
     [Fact]
