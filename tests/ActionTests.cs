@@ -131,8 +131,7 @@ public class ActionTests
     [Fact]
     public void ChangeFilterMachineInventoryChangesClearTheConveyorsAssembler()
     {
-        var assembler = world.conveyor.GetComponent<AssemblerInstance>();
-        var slots = ((IItemContainer)assembler).Inventory.mainSlots;
+        var slots = ((IItemContainer)world.conveyor.GetComponent<AssemblerInstance>()).Inventory.mainSlots;
         slots.SetSlot(2, world.iron.uniqueId, 6);
         var action = new ChangeFilterAction { info = new ChangeFilterInfo { machineID = world.conveyor.machineId, machineType = MachineTypeEnum.Conveyor } };
         var change = action.GetMachineInventoryChanges()[world.conveyor.machineId];
