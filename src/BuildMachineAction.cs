@@ -38,17 +38,17 @@ public abstract class BuildMachineAction : NetworkAction
 
         bool hasEnoughResources = false;
         
-        bool skipissssss = false;
+        bool skipResourceCheck = false;
         
         if (cheating)
         {
             hasEnoughResources = true;
-            skipissssss = true;
+            skipResourceCheck = true;
         }
         
         List<NetworkInventorySlot> playerInventoryChanges = null;
         
-        if (!skipissssss && itemsRemaining > 0 && resourceCostID != -1)
+        if (!skipResourceCheck && itemsRemaining > 0 && resourceCostID != -1)
         {
             playerInventoryChanges = new List<NetworkInventorySlot>();
             // Pass 1, check if we can afford first.
