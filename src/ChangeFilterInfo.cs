@@ -80,9 +80,9 @@ public class ChangeFilterInfo : NetworkActionInfo
             }
         }
 
-        var v = inventory.mainSlots.SlotCount;
-        int filledIndex = v - 2;
-        int schematicIndex = v - 1;
+        var slotCount = inventory.mainSlots.SlotCount;
+        int filledIndex = slotCount - 2;
+        int schematicIndex = slotCount - 1;
         // Revert crafting if necessary
         CheckAssemblerInventorySlot(filledIndex, newSchematic, ref assembler, ref itemsRemoved, peekOnly, deltas);
         // Check schematic
