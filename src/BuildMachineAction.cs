@@ -14,13 +14,12 @@ public abstract class BuildMachineAction : NetworkAction
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<NetworkInventorySlot> GetPlayerInventoryChanges(NetworkBuildInfo info)
     {
-        var num = resourceCostAmount;
-        if (num > 0)
+        if (resourceCostAmount > 0)
         {
             // Something is changed in the player inventory.
             return new List<NetworkInventorySlot>
             {
-                new NetworkInventorySlot(resourceCostID, -num)
+                new NetworkInventorySlot(resourceCostID, -resourceCostAmount)
             };
         }
         return null;
